@@ -69,7 +69,7 @@ public static class Program
         }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
         {
-            Console.WriteLine(Usage);
+            Console.WriteLine(e is ArgumentException ? e.Message : Usage);
         }
     }
 

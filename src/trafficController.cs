@@ -23,7 +23,6 @@ public class trafficController : MonoBehaviour
         mainCamera = Camera.main.gameObject;
         startCamera = GameObject.Find("startCamera");
         mainCamera.SetActive(false);
-        startCamera.SetActive(true);
         gameOverPanel.SetActive(false);
         jokoaMartxan = false;
         haserreMaila = 1;

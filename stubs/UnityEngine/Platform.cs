@@ -6,9 +6,9 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsEditor, WindowsPlayer, OSXEditor, LinuxEditor, Android, IPhonePlayer, WebGLPlayer }
+    public enum RuntimePlatform { WindowsEditor, Android, WebGLPlayer }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Portrait, LandscapeLeft }
 
     public static class Application
     {
