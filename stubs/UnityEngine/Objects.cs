@@ -43,7 +43,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public string tag = "Untagged";
-        public bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         internal readonly List<Component> components = new List<Component>();
 
         public GameObject(string name)
