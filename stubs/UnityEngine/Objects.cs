@@ -197,10 +197,8 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public Transform Find(string name) => children.Find(c => c.gameObject.name == name);
 
-        public void Translate(Vector3 v) => Translate(rotation * v, Space.World);
+        public void Translate(Vector3 v) => Translate(v, Space.Self);
         public void Translate(Vector3 v, Space space) => position += space == Space.World ? v : rotation * v;
-
-        internal override Component Clone() => throw new InvalidOperationException("a Transform is copied with its object");
     }
 
     public class MonoBehaviour : Component
@@ -208,14 +206,13 @@ namespace UnityEngine
         internal bool awoken, started;
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        // Calls the message by name, private or public, as Unity does; false where there is none.
-        internal bool Send(string message, params object[] args)
+        // Calls the message by name, private or public, as Unity does, where the script has it.
+        internal void Send(string message, params object[] args)
         {
             Type type = GetType();
             if (!methods.TryGetValue((type, message), out MethodInfo m))
                 methods[(type, message)] = m = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             m?.Invoke(this, m.GetParameters().Length == 0 ? null : args);
-            return m != null;
         }
 
         public void Invoke(string methodName, float time) =>
