@@ -36,7 +36,7 @@ public class PathController : MonoBehaviour {
             {
                 carStopped = true;
             }
-            else if ((PathNode[CurrentNode].semaforoController && !PathNode[CurrentNode].semaforoa.GetComponent<semaforoController>().Gorri) || !StoppedByCar)
+            else if ((PathNode[CurrentNode].semaforoController && !PathNode[CurrentNode].semaforoa.GetComponent<semaforoController>().Gorri) || !PathNode[CurrentNode].semaforoController)
             {
                 carStopped = false;
             }

@@ -44,10 +44,10 @@ public class cameraController : MonoBehaviour
     {
         if (carCrashed)
         {
-            // Using deltaTime as the lerp factor moves a fraction of the remaining gap each frame,
-            // so the camera eases in and slows as it nears the car. Y is kept, so the height never
-            // changes while following.
-            transform.position = Vector3.Lerp(transform.position, new Vector3(crashedCarGameObject.transform.position.x, transform.position.y, crashedCarGameObject.transform.position.z), Time.deltaTime);
+            // Using the unscaled frame time as the lerp factor moves a fraction of the remaining gap
+            // each frame, even while a crash has stopped time, so the camera eases in and slows as
+            // it nears the car. Y is kept, so the height never changes while following.
+            transform.position = Vector3.Lerp(transform.position, new Vector3(crashedCarGameObject.transform.position.x, transform.position.y, crashedCarGameObject.transform.position.z), Time.unscaledDeltaTime);
         }
         else
         {
@@ -65,7 +65,7 @@ public class cameraController : MonoBehaviour
             // A crash sets timeScale to 0, and while it is 0 clicks and taps do not toggle lights.
             if (Time.timeScale != 0)
             {
-                if (Application.platform == RuntimePlatform.WindowsEditor)
+                if (Application.platform == RuntimePlatform.WindowsEditor || !Input.touchSupported)
                 {
                     if (Input.GetMouseButtonDown(0))
                     {

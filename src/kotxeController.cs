@@ -53,7 +53,7 @@ public class kotxeController : MonoBehaviour {
     }
 
     IEnumerator GameOver() {
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSecondsRealtime(0.5f);
         // timeScale is set back to 1 before the game-over screen, so the intro camera path can
         // move again.
         Time.timeScale = 1;

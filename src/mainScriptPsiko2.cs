@@ -138,8 +138,8 @@ public class mainScriptPsiko2 : MonoBehaviour
         }
         else {
             puntuazioFinala.text = Mathf.RoundToInt((100*galdutakoPuntuakGehituta/PuntuenEhunekoEhuna)).ToString();                  
-            puntuazioFinalaEzker.text = (Mathf.RoundToInt(100*galdutakoPuntuakEzker)/(PuntuenEhunekoEhuna/2)).ToString();        
-            puntuazioFinalaEskuin.text = (Mathf.RoundToInt(100*galdutakoPuntuakEskuin)/(PuntuenEhunekoEhuna/2)).ToString();         
+            puntuazioFinalaEzker.text = Mathf.RoundToInt((100*galdutakoPuntuakEzker/PuntuenEhunekoEhuna)).ToString();        
+            puntuazioFinalaEskuin.text = Mathf.RoundToInt((100*galdutakoPuntuakEskuin/PuntuenEhunekoEhuna)).ToString();         
             bukaera.SetActive(true);
             pauseBotoia.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Buttons/botoia_play");
             Time.timeScale = 0;            

@@ -34,6 +34,8 @@ public class TrafficTests
         var argia2 = Get<semaforoController>("argia2");
         argia2.Gorri = true;
         trafficController.haserreMaila = 2;
+        // The held car angers only after the others have left.
+        Get<trafficController>("Script").haserreTimer = 100;
         Transform held = Get("route2a/kotxea").transform;
         Do("click Script playGame", "frames 600");
 
@@ -57,13 +59,14 @@ public class TrafficTests
         Assert.True(queued.StoppedByCar);
         Assert.Equal(1, trafficController.haserreMaila);
 
-        Do("frames 150");
-        Assert.Equal(3, trafficController.haserreMaila);
-        Assert.Equal("3", Get<Text>("haserrea").text);
-        Do("frames 150");
-        Assert.Equal(3, trafficController.haserreMaila);
-        Do("frames 150");
-        Assert.Equal(5, trafficController.haserreMaila);
+        // route1b and route2a wait at their red lights and route1a behind route1b: each adds 2.
+        Do("frames 250");
+        Assert.Equal(7, trafficController.haserreMaila);
+        Assert.Equal("7", Get<Text>("haserrea").text);
+        Do("frames 100");
+        Assert.Equal(7, trafficController.haserreMaila);
+        Do("frames 200");
+        Assert.Equal(13, trafficController.haserreMaila);
 
         Get<semaforoController>("argia1").Gorri = false;
         Do("frames 50");
@@ -86,6 +89,10 @@ public class TrafficTests
         Time.timeScale = 0;
         Do("touch 0 515 454 Began", "frames 1");
         Assert.True(argia1.Gorri);
+
+        Time.timeScale = 1;
+        Do("touch", "platform WebGLPlayer", "mouse 515 454", "press", "frames 1", "release");
+        Assert.False(argia1.Gorri);
     }
 
     [Fact]
@@ -136,12 +143,20 @@ public class TrafficTests
     }
 
     [Fact]
-    public void CrashControllerStopsTimeAndWithItEverything()
+    public void CrashControllerStopsTimeWhileTheCameraDriftsAndTheGameEnds()
     {
         Program.Load("traffic", true);
-        string output = Do("click Script playGame", "frames 250");
+        Transform cam = Get("mainCamera").transform;
+        string output = Do("click Script playGame", "frames 200");
         Assert.Contains("ISTRIPUA", output);
         Assert.Equal(0, Time.timeScale);
+        float x = cam.position.x;
+        Do("frames 5");
+        Assert.True(cam.position.x < x);
         Assert.False(Get("gameOver").activeSelf);
+
+        Do("frames 30");
+        Assert.True(Get("gameOver").activeSelf);
+        Assert.Equal(1, Time.timeScale);
     }
 }

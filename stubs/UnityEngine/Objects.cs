@@ -241,12 +241,20 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    public class WaitForSecondsRealtime
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+    }
+
     public static class Time
     {
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
+        public static float unscaledTime { get; internal set; }
     }
 
     /// <summary>The stand-in's own entry point for the host: it plays frames, draws gizmos and clears the scene.</summary>
@@ -269,7 +277,10 @@ namespace UnityEngine
             {
                 done = !routine.MoveNext();
                 if (routine.Current is WaitForSeconds w) wakeAt = Time.time + w.seconds;
+                if (routine.Current is WaitForSecondsRealtime r) wakeAt = Time.unscaledTime + r.seconds;
             }
+
+            public bool Due() => routine.Current == null || (routine.Current is WaitForSeconds && wakeAt <= Time.time) || (routine.Current is WaitForSecondsRealtime && wakeAt <= Time.unscaledTime);
         }
 
         static IEnumerable<MonoBehaviour> Scripts()
@@ -299,6 +310,7 @@ namespace UnityEngine
             float scaled = seconds * Time.timeScale;
             fixedTime += scaled;
             Time.time += scaled;
+            Time.unscaledTime += seconds;
             while (fixedTime >= Time.fixedDeltaTime - 1e-6)
             {
                 fixedTime -= Time.fixedDeltaTime;
@@ -307,13 +319,14 @@ namespace UnityEngine
                 Physics.Step();
             }
             Time.deltaTime = scaled;
+            Time.unscaledDeltaTime = seconds;
             SendAll("Update");
             foreach (var i in invokes.ToArray())
                 if (i.owner.gameObject.destroyed) invokes.Remove(i);
                 else if (i.time <= Time.time) { invokes.Remove(i); i.owner.Send(i.method); }
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (!c.owner.gameObject.destroyed && !c.done && (c.routine.Current == null || (c.routine.Current is WaitForSeconds && c.wakeAt <= Time.time)))
+                if (!c.owner.gameObject.destroyed && !c.done && c.Due())
                     c.Step();
                 if (c.done || c.owner.gameObject.destroyed) coroutines.Remove(c);
             }
@@ -344,7 +357,7 @@ namespace UnityEngine
             coroutines.Clear();
             Physics.Reset();
             fixedTime = 0;
-            Time.time = Time.deltaTime = 0;
+            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0;
             Time.timeScale = 1;
             Input.Reset();
             Screen.Reset();
