@@ -80,8 +80,7 @@ public class PathController : MonoBehaviour {
                     //Change rotation
                     //This is a simple solution for making the car rotate as its moving. It uses RotationSpeed
                     //to turn the car towards the target position.
-                    Quaternion Rotation = new Quaternion();
-                    Rotation = Quaternion.LookRotation(TargetPosition - Kotxe.transform.position);
+                    Quaternion Rotation = Quaternion.LookRotation(TargetPosition - Kotxe.transform.position);
                     Kotxe.transform.rotation = Quaternion.Slerp(Kotxe.transform.rotation, Rotation, Time.deltaTime * RotationSpeed);
                 }
                 else
