@@ -10,8 +10,7 @@ public class Node : MonoBehaviour {
         // "0" means the node has no light. Otherwise the object named "argia" plus the number is
         // looked up, e.g. "3" finds "argia3". It stays null if no such object exists.
         if (semaforoaNumber != "0") {
-            string args = "argia" + semaforoaNumber;
-            semaforoa = GameObject.Find(args);
+            semaforoa = GameObject.Find("argia" + semaforoaNumber);
         }
     }
 
